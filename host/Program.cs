@@ -95,7 +95,7 @@ public static class Game
 				continue;
 			}
 			Collider2D collider = go.GetComponent<Collider2D>();
-			int score = (inView(go.transform.position) ? 1 : 0) + (collider != null && collider.enabled ? 2 : 0);
+			int score = (inView(go.transform.position) ? 2 : 0) + (collider != null && collider.enabled ? 1 : 0);
 			if(score > bestScore)
 			{
 				best = go;

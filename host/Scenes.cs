@@ -294,6 +294,7 @@ public static class Scenes
 			{2,0, 2,1},                                         // in front of the long-sighted guard
 			{3,0, 3,1}, {3,1, 3,2},                             // to the catcher
 			{1,0, 1,-1}, {1,-1, 1,-2},                          // to the short-sighted guard
+			{0,0, 0,1},                                         // under the catcher beside the start
 			{6,4, 7,4}, {7,4, 8,4},                             // the patroller's beat
 			{9,4, 10,4},                                        // the turner's beat
 			{10,5, 11,5}, {10,6, 11,6}, {10,5, 10,6}, {11,5, 11,6}, // the clown's square
@@ -362,6 +363,20 @@ public static class Scenes
 			catcher.dualMV = true;
 			catcher.moveDown = true;
 			catcher.lookUp = true;
+
+			// Two guards beside the start look at it after every odd step of the assassin.
+			EnemyScript startWatcher = guard("StartWatcher", -1, 0, assassin, road, saw, guards);
+			startWatcher.isLongSighted = true;
+			startWatcher.isStatic = true;
+			startWatcher.dualMV = true;
+			startWatcher.lookLeft = true;
+
+			EnemyScript startCatcher = guard("StartCatcher", 0, 1, assassin, road, saw, guards);
+			startCatcher.catcher = true;
+			startCatcher.isStatic = true;
+			startCatcher.dualMV = true;
+			startCatcher.moveDown = true;
+			startCatcher.lookUp = true;
 
 			EnemyScript sentry = guard("ShortSightedGuard", 1, -2, assassin, road, saw, guards);
 			sentry.isStatic = true;
