@@ -191,7 +191,7 @@ public static class Scenes
 		for(int i = 0; i < 9; i++)
 		{
 			screen.levelStatus[i] = new Sprite("level" + stage + (i + 1) + "Open", 1f, 1f);
-			Vector3 place = centre + new Vector3(-2f + 2f * (i % 3), 1f - 1.5f * (i / 3), 0f);
+			Vector3 place = centre + new Vector3(-2f + 2f * (i % 3), -1f - 1.5f * (i / 3), 0f);
 			GameObject level = make(buttonNames[i], place, levels);
 			sprite(level, "levelLocked", 1f, 1f);
 			box(level, 1f, 1f, 0).enabled = false;

@@ -112,10 +112,7 @@ public class MenuTests : Play
 	[Fact]
 	public void aStagePageShowsItsProgressAndOpensOnlyUnlockedLevels()
 	{
-		PlayerDataScript.pds.load100();
-		PlayerDataScript.pds.tempStageStatus.lvlOneSaved = true;
-		PlayerDataScript.pds.tempStageStatus.lvlTwoSaved = true;
-		PlayerDataScript.pds.save100();
+		saveProgress(1, 2);
 
 		Game.tap("Play");
 		Game.wait(1f);
