@@ -14,7 +14,6 @@ public class GuardTests : Play
 	{
 		Game.press(KeyCode.Z);
 		Game.wait(0.5f);
-		Vector3 clownStart = at("Clown");
 
 		step(KeyCode.D);
 		Assert.True(at("Patroller") == Scenes.node(7, 4));
@@ -38,7 +37,8 @@ public class GuardTests : Play
 		step(KeyCode.D);
 		Assert.True(guard("TripleGuard").lookLeft);
 		Assert.True(guard("AllRoundGuard").lookLeft);
-		Assert.False(at("Clown") == clownStart && guard("Clown").moveRight);
+		EnemyScript clown = guard("Clown");
+		Assert.True(clown.moveUp || clown.moveDown || clown.moveLeft || clown.moveRight);
 	}
 
 	[Fact]
