@@ -59,15 +59,6 @@ public class LevelTests : Play
 		Assert.True(played("teleportSound"));
 	}
 
-	static void walkToTheEnd()
-	{
-		for(int i = 0; i < 4; i++)
-		{
-			step(KeyCode.D);
-		}
-		Game.wait(2f);
-	}
-
 	[Fact]
 	public void reachingTheEndCompletesTheLevelAndRecordsIt()
 	{

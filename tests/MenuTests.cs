@@ -135,13 +135,7 @@ public class MenuTests : Play
 	[Fact]
 	public void stageFiveStaysLockedUntilTheStoreSaysBought()
 	{
-		Game.tap("Play");
-		Game.wait(1f);
-		for(int page = 1; page <= 4; page++)
-		{
-			Game.tap("MenuRight");
-			Game.wait(1f);
-		}
+		openPage(5);
 		Game.tap("Lock");
 		Game.wait(0.5f);
 		Assert.True(PlayerDataScript.pds.stageFiveStatus.isStageLocked);
@@ -160,13 +154,7 @@ public class MenuTests : Play
 	[Fact]
 	public void theStageFivePageAsksTheStoreOnlyOnce()
 	{
-		Game.tap("Play");
-		Game.wait(1f);
-		for(int page = 1; page <= 4; page++)
-		{
-			Game.tap("MenuRight");
-			Game.wait(1f);
-		}
+		openPage(5);
 		AppStore.Billing.bought.Add("stage_five");
 		Game.tap("MenuLeft");
 		Game.wait(1f);
@@ -179,13 +167,7 @@ public class MenuTests : Play
 	public void theStageFivePageOpensWhenAlreadyBought()
 	{
 		AppStore.Billing.bought.Add("stage_five");
-		Game.tap("Play");
-		Game.wait(1f);
-		for(int page = 1; page <= 4; page++)
-		{
-			Game.tap("MenuRight");
-			Game.wait(1f);
-		}
+		openPage(5);
 		Assert.False(PlayerDataScript.pds.stageFiveStatus.isStageLocked);
 		Assert.True(the<BoxCollider2D>("One").enabled);
 	}

@@ -83,8 +83,8 @@ public abstract class Play : IDisposable
 		if(stage == 5) data.save500();
 	}
 
-	/// <summary>From the title: Play, the stage's page, and the level's button.</summary>
-	protected static void openLevel(int stage, string level)
+	/// <summary>From the title: Play, then MenuRight up to the stage's page.</summary>
+	protected static void openPage(int stage)
 	{
 		Game.tap("Play");
 		Game.wait(1f);
@@ -93,8 +93,24 @@ public abstract class Play : IDisposable
 			Game.tap("MenuRight");
 			Game.wait(1f);
 		}
+	}
+
+	/// <summary>From the title: the stage's page, and the level's button.</summary>
+	protected static void openLevel(int stage, string level)
+	{
+		openPage(stage);
 		Game.tap(level);
 		Game.wait(0.5f);
+	}
+
+	/// <summary>Four steps right, from the start to the end tile, and time for the level's end.</summary>
+	protected static void walkToTheEnd()
+	{
+		for(int i = 0; i < 4; i++)
+		{
+			step(KeyCode.D);
+		}
+		Game.wait(2f);
 	}
 
 	protected static Vector3 at(string name)

@@ -7,15 +7,6 @@ using Xunit;
 
 public class ProgressTests : Play
 {
-	static void walkToTheEnd()
-	{
-		for(int i = 0; i < 4; i++)
-		{
-			step(KeyCode.D);
-		}
-		Game.wait(2f);
-	}
-
 	[Fact]
 	public void progressIsWrittenAndReadBackInTheNextRun()
 	{
