@@ -31,6 +31,9 @@ public class ProgressTests : Play
 			new BinaryFormatter().Serialize(stream, new System.Collections.Generic.List<int> { 1 });
 		}
 		Assert.Throws<SerializationException>(() => PlayerDataScript.pds.load100());
+		// In the game the exception only cuts short the script's call: the menu goes on.
+		openPage(2);
+		Assert.Equal(new Vector3(20f, -4.7f, -10f), Camera.main.transform.position);
 	}
 
 	[Fact]

@@ -54,6 +54,9 @@ namespace UnityEngine
 		internal static int frameCount;
 		static double fixedAccumulator;
 
+		/// <summary>The error lines already logged: each is logged once.</summary>
+		static readonly HashSet<string> errorsLogged = new HashSet<string>();
+
 		static readonly Dictionary<(Type, string, Type), MethodInfo> methodCache = new Dictionary<(Type, string, Type), MethodInfo>();
 
 		/// <summary>Live scene objects (not prefabs, not destroyed), active or not, in creation order.</summary>
@@ -73,6 +76,7 @@ namespace UnityEngine
 			coroutines.Clear();
 			pendingLoad = null;
 			building = false;
+			errorsLogged.Clear();
 			time = 0;
 			frameCount = 0;
 			fixedAccumulator = 0;
@@ -166,8 +170,24 @@ namespace UnityEngine
 			if(m != null) args = new[] { arg };
 			else m = FindMethod(mb.GetType(), message, (Type)null);
 			if(m == null) return;
-			object result = m.Invoke(mb, BindingFlags.DoNotWrapExceptions, null, args, null);
+			object result;
+			try
+			{
+				result = m.Invoke(mb, BindingFlags.DoNotWrapExceptions, null, args, null);
+			}
+			catch(Exception e)
+			{
+				LogError(e);
+				return;
+			}
 			if(result is IEnumerator routine) mb.StartCoroutine(routine);
+		}
+
+		/// <summary>As the engine does with a script's exception: logs it, once a distinct line, and goes on.</summary>
+		static void LogError(Exception e)
+		{
+			string line = "error: " + e.GetType().Name + ": " + e.Message.Replace(Environment.NewLine, " ").Replace('\n', ' ');
+			if(errorsLogged.Add(line)) Debug.Log(line);
 		}
 
 		internal static void Awake(MonoBehaviour mb)
@@ -268,7 +288,14 @@ namespace UnityEngine
 					Debug.Log("Trying to Invoke method: " + inv.target.GetType().Name + "." + inv.method + " couldn't be called.");
 					continue;
 				}
-				m.Invoke(inv.target, BindingFlags.DoNotWrapExceptions, null, null, null);
+				try
+				{
+					m.Invoke(inv.target, BindingFlags.DoNotWrapExceptions, null, null, null);
+				}
+				catch(Exception e)
+				{
+					LogError(e);
+				}
 			}
 		}
 
@@ -292,7 +319,17 @@ namespace UnityEngine
 		internal static void Step(Coroutine co)
 		{
 			co.yieldFrame = frameCount;
-			if(!co.routine.MoveNext())
+			bool more;
+			try
+			{
+				more = co.routine.MoveNext();
+			}
+			catch(Exception e)
+			{
+				LogError(e);
+				more = false;
+			}
+			if(!more)
 			{
 				co.done = true;
 				return;
