@@ -1,5 +1,5 @@
 // The start: does the engine's part and no more. It loads the MainMenu scene, feeds the game the
-// typed commands, one a line, and prints the sounds, scene loads, addresses and quit as they happen.
+// typed commands, one a line, and prints the sounds, music, scene loads, addresses and quit as they happen.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -8,6 +8,7 @@ using UnityEngine;
 public static class Game
 {
 	static int soundsSeen;
+	static int switchesSeen;
 	static int addressesSeen;
 
 	/// <summary>
@@ -17,6 +18,7 @@ public static class Game
 	{
 		Engine.Reset();
 		soundsSeen = 0;
+		switchesSeen = 0;
 		addressesSeen = 0;
 		Directory.CreateDirectory(saveFolder);
 		Application.persistentDataPath = saveFolder;
@@ -36,7 +38,15 @@ public static class Game
 		for(; soundsSeen < AudioSource.played.Count; soundsSeen++)
 		{
 			AudioClip clip = AudioSource.played[soundsSeen];
-			Console.WriteLine("sound: " + (clip == null ? "none" : clip.name));
+			// Nothing is heard while the listener's volume is 0.
+			if(AudioListener.volume > 0f)
+			{
+				Console.WriteLine("sound: " + (clip == null ? "none" : clip.name));
+			}
+		}
+		for(; switchesSeen < AudioSource.switched.Count; switchesSeen++)
+		{
+			Console.WriteLine("music: " + AudioSource.switched[switchesSeen]);
 		}
 		for(; addressesSeen < Application.openedURLs.Count; addressesSeen++)
 		{

@@ -96,10 +96,16 @@ public class MenuTests : Play
 		Assert.Equal("soundsOffButton", the<SpriteRenderer>("Sounds").sprite.name);
 		Game.wait(0.5f);
 		Assert.Equal(0f, AudioListener.volume);
+		Assert.DoesNotContain("sound:", printed(() => Game.tap("Play")));
+		Assert.True(played("arrowSound"));
 
+		Game.wait(1f);
+		Game.tap("MenuUp");
+		Game.wait(1f);
 		Game.tap("Sounds");
 		Assert.Equal(1f, AudioListener.volume);
 		Assert.Equal("soundsButton", the<SpriteRenderer>("Sounds").sprite.name);
+		Assert.Contains("sound: arrowSound", printed(() => Game.tap("Play")));
 	}
 
 	[Fact]

@@ -123,6 +123,23 @@ public abstract class Play : IDisposable
 		return AudioSource.played.Exists(played => played != null && played.name == clip);
 	}
 
+	/// <summary>What the host prints while the action runs.</summary>
+	protected static string printed(Action action)
+	{
+		TextWriter console = Console.Out;
+		StringWriter output = new StringWriter();
+		Console.SetOut(output);
+		try
+		{
+			action();
+		}
+		finally
+		{
+			Console.SetOut(console);
+		}
+		return output.ToString();
+	}
+
 	protected static string file(int stage)
 	{
 		return Path.Combine(Application.persistentDataPath, "savedData" + stage + "00.dat");

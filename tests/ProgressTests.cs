@@ -39,13 +39,15 @@ public class ProgressTests : Play
 	[Fact]
 	public void musicFollowsTheStageAndStopsOutsideALevel()
 	{
-		Game.press(KeyCode.Z);
-		Game.wait(0.5f);
+		Assert.Contains("music: Theme on", printed(() => Game.wait(3.5f)));
+		Assert.Contains("music: stageOneTrack on", printed(() => openLevel(1, "One")));
 		Assert.True(the<AudioSource>("stageOneTrack").enabled);
-		Game.press(KeyCode.Escape);
-		Game.wait(1.5f);
+		string back = printed(() => {
+			Game.press(KeyCode.Escape);
+			Game.wait(1.5f);
+		});
 		Assert.Equal("MainMenu", Application.loadedLevelName);
-		Assert.False(the<AudioSource>("stageOneTrack").enabled);
+		Assert.Contains("music: stageOneTrack off", back);
 		Game.tap("Play");
 		Assert.True(played("arrowSound"));
 	}

@@ -66,7 +66,12 @@ namespace UnityEngine
 		/// <summary>Every clip given to PlayClipAtPoint, in order.</summary>
 		public static List<AudioClip> played = new List<AudioClip>();
 
+		/// <summary>Every switch of a source on or off, in order, as "NAME on" or "NAME off".</summary>
+		public static List<string> switched = new List<string>();
+
 		public static void PlayClipAtPoint(AudioClip clip, Vector3 position) { played.Add(clip); }
+
+		internal override void Switched(bool on) { switched.Add(name + (on ? " on" : " off")); }
 	}
 
 	public static class AudioListener

@@ -86,6 +86,7 @@ namespace UnityEngine
 			Physics2D.contacts.Clear();
 			AudioListener.volume = 1f;
 			AudioSource.played.Clear();
+			AudioSource.switched.Clear();
 			Application.openedURLs.Clear();
 			Application.quitRequested = false;
 			Application.loadedLevelName = "";

@@ -262,8 +262,15 @@ namespace UnityEngine
 		public bool enabled
 		{
 			get { return enabledFlag; }
-			set { enabledFlag = value; }
+			set
+			{
+				if(value != enabledFlag && !Engine.building) Switched(value);
+				enabledFlag = value;
+			}
 		}
+
+		/// <summary>Called when a script switches the behaviour on or off (not while a scene is built).</summary>
+		internal virtual void Switched(bool on) { }
 	}
 
 	public class MonoBehaviour : Behaviour
