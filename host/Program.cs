@@ -69,14 +69,14 @@ public static class Game
 	}
 
 	/// <summary>
-	/// A touch that begins and ends on the named object, through the camera.
+	/// A touch that begins and ends on the named object, through the camera; only one in view.
 	/// </summary>
 	public static void tap(string name)
 	{
 		GameObject target = find(name);
-		if(target == null)
+		if(target == null || !inView(target.transform.position))
 		{
-			Console.WriteLine("nothing named " + name);
+			Console.WriteLine(name + " is not in view");
 			return;
 		}
 		Vector3 pixel = Camera.main.WorldToScreenPoint(target.transform.position);

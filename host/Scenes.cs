@@ -108,13 +108,14 @@ public static class Scenes
 		GameObject background = make("Background", new Vector3(0f, -4.7f, 0f), null);
 		sprite(background, "stageBackground", 20f, 10f).sortingOrder = -10;
 		menu.bgSize = background;
+		// The title, the credits and the exit dialog travel with the background to the page's x.
 
-		text(make("GameTitle", new Vector3(0f, 3.6f, 0f), null), "Stealth");
-		menu.ply = button("Play", new Vector3(0f, 2.2f, 0f), null, 1f, 0).transform;
+		text(make("GameTitle", new Vector3(0f, 3.6f, 0f), background), "Stealth");
+		menu.ply = button("Play", new Vector3(0f, 2.2f, 0f), background, 1f, 0).transform;
 		menu.ply.GetComponent<BoxCollider2D>().size = new Vector2(2f, 1f);
-		menu.rat = roundButton("Rate", new Vector3(-3f, 1f, 0f), null).transform;
-		menu.snd = roundButton("Sounds", new Vector3(0f, 1f, 0f), null).transform;
-		menu.cred = roundButton("Credits", new Vector3(3f, 1f, 0f), null).transform;
+		menu.rat = roundButton("Rate", new Vector3(-3f, 1f, 0f), background).transform;
+		menu.snd = roundButton("Sounds", new Vector3(0f, 1f, 0f), background).transform;
+		menu.cred = roundButton("Credits", new Vector3(3f, 1f, 0f), background).transform;
 		menu.soundOn = menu.snd.GetComponent<SpriteRenderer>().sprite;
 		menu.soundOff = new Sprite("soundsOffButton", 1f, 1f);
 
@@ -127,24 +128,24 @@ public static class Scenes
 		menu.transparentGameExit = Color.clear;
 		menu.visibleGameExit = new Color(1f, 1f, 1f, 0f);
 
-		GameObject creditsBg = make("CreditsBg", Vector3.zero, null);
+		GameObject creditsBg = make("CreditsBg", Vector3.zero, background);
 		animator(creditsBg, "creditsIdle");
 		sprite(make("CreditsPanel", Vector3.zero, creditsBg), "creditsPanel", 8f, 6f).enabled = false;
 		menu.creditsBg = creditsBg.transform;
-		GameObject creditText = make("CreditText", Vector3.zero, null);
+		GameObject creditText = make("CreditText", Vector3.zero, background);
 		animator(creditText, "creditTextIdle");
 		// Behind everything until showCreditText raises it.
 		text(make("CreditLine", new Vector3(0f, 1f, 0f), creditText), "Made by the developers");
 		creditText.transform.GetChild(0).renderer.sortingOrder = -1;
 		menu.creditText = creditText.transform;
-		menu.creditExit = roundButton("ExitCredits", new Vector3(6f, 4f, 0f), null).transform;
+		menu.creditExit = roundButton("ExitCredits", new Vector3(6f, 4f, 0f), background).transform;
 		menu.creditExit.GetComponent<CircleCollider2D>().enabled = false;
 
-		GameObject exitBg = make("ExitDialog", Vector3.zero, null);
+		GameObject exitBg = make("ExitDialog", Vector3.zero, background);
 		sprite(exitBg, "exitDialog", 6f, 4f).enabled = false;
 		animator(exitBg, "exitIdle");
 		menu.exitGameBg = exitBg;
-		GameObject exitText = make("ExitText", Vector3.zero, null);
+		GameObject exitText = make("ExitText", Vector3.zero, background);
 		text(make("ExitQuestion", new Vector3(0f, 2.8f, 0f), exitText), "Leave the game?");
 		menu.yesButton = roundButton("Yes", new Vector3(-1.5f, 1.8f, 0f), exitText).transform;
 		menu.noButton = roundButton("No", new Vector3(1.5f, 1.8f, 0f), exitText).transform;

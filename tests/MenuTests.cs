@@ -26,6 +26,8 @@ public class MenuTests : Play
 		Game.wait(1f);
 		Assert.Equal(-4.7f, Camera.main.transform.position.y, 3);
 		Assert.Null(Game.find("MenuLeft"));
+		Assert.Contains("Sounds is not in view", printed(() => Game.tap("Sounds")));
+		Assert.Equal("soundsButton", the<SpriteRenderer>("Sounds").sprite.name);
 
 		Game.tap("MenuRight");
 		Game.wait(1f);
@@ -34,20 +36,27 @@ public class MenuTests : Play
 		Assert.True(the<StageScreenScript>("Stage2").enabled);
 		Assert.False(the<StageScreenScript>("Stage1").enabled);
 
-		Game.tap("MenuLeft");
-		Game.wait(1f);
-		Assert.Equal(0, MenuController.counter);
-		Assert.True(the<StageScreenScript>("Stage1").enabled);
-
+		// The title comes up over page two, and Back there asks in view before quitting.
 		Game.tap("MenuUp");
 		Game.wait(1f);
-		Assert.Equal(0f, Camera.main.transform.position.y, 3);
-
+		Assert.Equal(new Vector3(20f, 0f, -10f), Camera.main.transform.position);
 		Game.tap("Play");
 		Game.wait(1f);
 		Game.press(KeyCode.Escape);
 		Game.wait(1f);
-		Assert.Equal(0f, Camera.main.transform.position.y, 3);
+		Assert.Equal(new Vector3(20f, 0f, -10f), Camera.main.transform.position);
+		Game.press(KeyCode.Escape);
+		Game.wait(1.5f);
+		Game.tap("No");
+		Assert.False(the<Animator>("ExitDialog").GetBool("playExit"));
+
+		Game.tap("Play");
+		Game.wait(1f);
+		Assert.Equal(-4.7f, Camera.main.transform.position.y, 3);
+		Game.tap("MenuLeft");
+		Game.wait(1f);
+		Assert.Equal(0, MenuController.counter);
+		Assert.True(the<StageScreenScript>("Stage1").enabled);
 	}
 
 	[Fact]

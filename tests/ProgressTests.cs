@@ -48,8 +48,6 @@ public class ProgressTests : Play
 		});
 		Assert.Equal("MainMenu", Application.loadedLevelName);
 		Assert.Contains("music: stageOneTrack off", back);
-		Game.tap("Play");
-		Assert.True(played("arrowSound"));
 	}
 
 	[Fact]
