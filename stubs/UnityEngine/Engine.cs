@@ -171,17 +171,22 @@ namespace UnityEngine
 			if(m != null) args = new[] { arg };
 			else m = FindMethod(mb.GetType(), message, (Type)null);
 			if(m == null) return;
-			object result;
+			if(RunScript(m, mb, args) is IEnumerator routine) mb.StartCoroutine(routine);
+		}
+
+		/// <summary>Runs a script's method and returns its result; an exception it throws is logged
+		/// and null returned, so only that call is cut short.</summary>
+		static object RunScript(MethodInfo m, MonoBehaviour mb, object[] args)
+		{
 			try
 			{
-				result = m.Invoke(mb, BindingFlags.DoNotWrapExceptions, null, args, null);
+				return m.Invoke(mb, BindingFlags.DoNotWrapExceptions, null, args, null);
 			}
 			catch(Exception e)
 			{
 				LogError(e);
-				return;
+				return null;
 			}
-			if(result is IEnumerator routine) mb.StartCoroutine(routine);
 		}
 
 		/// <summary>As the engine does with a script's exception: logs it, once a distinct line, and goes on.</summary>
@@ -289,14 +294,7 @@ namespace UnityEngine
 					Debug.Log("Trying to Invoke method: " + inv.target.GetType().Name + "." + inv.method + " couldn't be called.");
 					continue;
 				}
-				try
-				{
-					m.Invoke(inv.target, BindingFlags.DoNotWrapExceptions, null, null, null);
-				}
-				catch(Exception e)
-				{
-					LogError(e);
-				}
+				RunScript(m, inv.target, null);
 			}
 		}
 
