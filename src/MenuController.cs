@@ -1140,9 +1140,7 @@ public class MenuController : MonoBehaviour {
 
 		creditExit.transform.gameObject.GetComponent<CircleCollider2D>().enabled = true;
 		
-		// CancelInvoke with no name stops every pending Invoke on this component. A queued
-		// enableController or activateBgSfx is dropped as well.
-		CancelInvoke ();
+		CancelInvoke ("showCreditText");
 	}
 
 	/// <summary>
@@ -1158,9 +1156,7 @@ public class MenuController : MonoBehaviour {
 		exitText.transform.GetChild(1).transform.gameObject.GetComponent<CircleCollider2D>().enabled = true;
 		exitText.transform.GetChild(2).transform.gameObject.GetComponent<CircleCollider2D>().enabled = true;
 
-		// As in showCreditText, this cancels every pending Invoke on this component, not only this
-		// one.
-		CancelInvoke ();
+		CancelInvoke ("showExitText");
 	}
 
 	void activateBgSfx()

@@ -1062,7 +1062,7 @@ public class MissionScript : MonoBehaviour
 				Invoke("showLevelText", 1.5f);
 			}
 			
-			if(noOfEnemies==0)
+			if(noOfEnemies==0 && !gameOver && unseen > 0)
 			{
 				if(AssassinController.playerOnEndTile)
 				{

@@ -201,8 +201,11 @@ public class PlayerDataScript : MonoBehaviour {
 			// SerializationException, which is not caught here.
 			bf.Binder = new StageStatusBinder();
 			FileStream file = File.Open(Application.persistentDataPath + "/savedData100.dat", FileMode.Open);
-			stageOneStatus = (StageStatus)bf.Deserialize(file);
-			file.Close();
+			try{
+				stageOneStatus = (StageStatus)bf.Deserialize(file);
+			}finally{
+				file.Close();
+			}
 			
 			// A fresh copy, so edits to tempStageStatus do not reach stageOneStatus until save100
 			// runs.
@@ -251,8 +254,11 @@ public class PlayerDataScript : MonoBehaviour {
 			BinaryFormatter bf = new BinaryFormatter();
 			bf.Binder = new StageStatusBinder();
 			FileStream file = File.Open(Application.persistentDataPath + "/savedData200.dat", FileMode.Open);
-			stageTwoStatus = (StageStatus)bf.Deserialize(file);
-			file.Close();
+			try{
+				stageTwoStatus = (StageStatus)bf.Deserialize(file);
+			}finally{
+				file.Close();
+			}
 			
 			tempStageStatus = new StageStatus(stageTwoStatus.stageNo,
 			                                  stageTwoStatus.isStageLocked, 
@@ -298,8 +304,11 @@ public class PlayerDataScript : MonoBehaviour {
 			BinaryFormatter bf = new BinaryFormatter();
 			bf.Binder = new StageStatusBinder();
 			FileStream file = File.Open(Application.persistentDataPath + "/savedData300.dat", FileMode.Open);
-			stageThreeStatus = (StageStatus)bf.Deserialize(file);
-			file.Close();
+			try{
+				stageThreeStatus = (StageStatus)bf.Deserialize(file);
+			}finally{
+				file.Close();
+			}
 			
 			tempStageStatus = new StageStatus(stageThreeStatus.stageNo, 
 			                                  stageThreeStatus.isStageLocked,
@@ -343,8 +352,11 @@ public class PlayerDataScript : MonoBehaviour {
 			BinaryFormatter bf = new BinaryFormatter();
 			bf.Binder = new StageStatusBinder();
 			FileStream file = File.Open(Application.persistentDataPath + "/savedData400.dat", FileMode.Open);
-			stageFourStatus = (StageStatus)bf.Deserialize(file);
-			file.Close();
+			try{
+				stageFourStatus = (StageStatus)bf.Deserialize(file);
+			}finally{
+				file.Close();
+			}
 			
 			tempStageStatus = new StageStatus(stageFourStatus.stageNo, 
 			                                  stageFourStatus.isStageLocked,
@@ -388,8 +400,11 @@ public class PlayerDataScript : MonoBehaviour {
 			BinaryFormatter bf = new BinaryFormatter();
 			bf.Binder = new StageStatusBinder();
 			FileStream file = File.Open(Application.persistentDataPath + "/savedData500.dat", FileMode.Open);
-			stageFiveStatus = (StageStatus)bf.Deserialize(file);
-			file.Close();
+			try{
+				stageFiveStatus = (StageStatus)bf.Deserialize(file);
+			}finally{
+				file.Close();
+			}
 			
 			tempStageStatus = new StageStatus(stageFiveStatus.stageNo, 
 			                                  stageFiveStatus.isStageLocked,

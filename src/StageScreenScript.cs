@@ -13,7 +13,7 @@ public class StageScreenScript : MonoBehaviour
 	/// </summary>
 	public Sprite[] levelStatus;
 	/// <summary>
-	/// Only index 1 is used, as the earned-coin sprite.
+	/// Index 0 is the coin not yet earned, index 1 the earned coin.
 	/// </summary>
 	public Sprite[] coinStatus;
 
@@ -1003,11 +1003,16 @@ public class StageScreenScript : MonoBehaviour
 	/// <summary>
 	/// Unlocks level buttons for the stage data loaded into tempStageStatus. A button can be
 	/// touched only while its BoxCollider2D is enabled, because a disabled collider is not hit by
-	/// the raycast. Each check only ever switches a button to its unlocked sprite and enables its
-	/// collider. A false flag leaves the button as it already is.
+	/// the raycast. Every collider is disabled first, then each check switches a button to its
+	/// unlocked sprite and enables its collider. A false flag leaves the button's sprite as it is.
 	/// </summary>
 	private void showLevelStatus()
 	{
+		foreach(Transform button in transform.GetChild(0))
+		{
+			button.GetComponent<BoxCollider2D>().enabled = false;
+		}
+
 		// Stage Selector Sprites
 		if(PlayerDataScript.pds.tempStageStatus.isStageLocked == false)
 		{
@@ -1070,10 +1075,15 @@ public class StageScreenScript : MonoBehaviour
 
 	/// <summary>
 	/// Marks the coin for each saved level. Unlike the level buttons, coin k belongs to level k+1's
-	/// own saved flag, so all nine flags are used. A false flag leaves the coin sprite unchanged.
+	/// own saved flag, so all nine flags are used. Every coin is set to coinStatus[0] first.
 	/// </summary>
 	private void showCoinStatus()
 	{
+		foreach(Transform coin in transform.GetChild(1))
+		{
+			coin.GetComponent<SpriteRenderer>().sprite = coinStatus[0];
+		}
+
 		if(PlayerDataScript.pds.tempStageStatus.lvlOneSaved == true)
 		{
 			// Every earned coin uses coinStatus[1], so the array needs at least two entries.

@@ -179,6 +179,28 @@ public class LevelTests : Play
 	}
 
 	[Fact]
+	public void outOfMovesWithEveryGuardDeadTheAssassinStaysPut()
+	{
+		openLevel(1, "One");
+		foreach(KeyCode key in new[] { KeyCode.D, KeyCode.W, KeyCode.W, KeyCode.S, KeyCode.S })
+		{
+			step(key);
+		}
+		Assert.Equal(0, MissionScript.noOfEnemies);
+		for(int i = 0; i < 9; i++)
+		{
+			step(i % 2 == 0 ? KeyCode.A : KeyCode.D);
+		}
+		Game.press(KeyCode.D);
+		Game.wait(0.5f);
+		Assert.True(MissionScript.gameOver);
+		Assert.False(ControllerScript.controlOn);
+		Game.press(KeyCode.D);
+		Game.wait(1f);
+		Assert.True(assassin() == Scenes.node(1, 0));
+	}
+
+	[Fact]
 	public void aTouchThatSlidesOffAButtonIsCancelled()
 	{
 		Vector2 play = Camera.main.WorldToScreenPoint(at("Play"));

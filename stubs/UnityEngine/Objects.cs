@@ -295,6 +295,14 @@ namespace UnityEngine
 			Engine.invokes.RemoveAll(inv => inv.cancelled);
 		}
 
+		/// <summary>Drops the pending Invokes of the named method on this behaviour.</summary>
+		public void CancelInvoke(string methodName)
+		{
+			foreach(var inv in Engine.invokes)
+				if(ReferenceEquals(inv.target, this) && inv.method == methodName) inv.cancelled = true;
+			Engine.invokes.RemoveAll(inv => inv.cancelled);
+		}
+
 		public Coroutine StartCoroutine(string methodName)
 		{
 			MethodInfo m = Engine.FindMethod(GetType(), methodName, (Type)null);
