@@ -290,16 +290,20 @@ namespace UnityEngine
 		/// <summary>Drops every pending Invoke of this behaviour.</summary>
 		public void CancelInvoke()
 		{
-			foreach(var inv in Engine.invokes)
-				if(ReferenceEquals(inv.target, this)) inv.cancelled = true;
-			Engine.invokes.RemoveAll(inv => inv.cancelled);
+			Cancel(null);
 		}
 
 		/// <summary>Drops the pending Invokes of the named method on this behaviour.</summary>
 		public void CancelInvoke(string methodName)
 		{
+			Cancel(methodName);
+		}
+
+		/// <summary>Drops this behaviour's pending Invokes of the named method, or of every method for null.</summary>
+		void Cancel(string methodName)
+		{
 			foreach(var inv in Engine.invokes)
-				if(ReferenceEquals(inv.target, this) && inv.method == methodName) inv.cancelled = true;
+				if(ReferenceEquals(inv.target, this) && (methodName == null || inv.method == methodName)) inv.cancelled = true;
 			Engine.invokes.RemoveAll(inv => inv.cancelled);
 		}
 
